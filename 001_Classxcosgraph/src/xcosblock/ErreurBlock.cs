@@ -1,0 +1,46 @@
+namespace Class_xcos_graph.xcosblock
+{
+    /// <summary>
+    /// Bloc qui correspond à un bloc sans possibilité de traitement
+    /// </summary>
+    public class ErreurBlock
+    {
+        Block b_e;
+        int num_erreur;
+
+        public ErreurBlock (Block b, int n_e)
+        {
+            b_e = b;
+            num_erreur = n_e;
+        }
+
+        public string NomBlock
+        {
+            get
+            {
+                return b_e.sim_name;
+            }
+        }
+
+        public string texte_erreur
+        {
+            get
+            {
+                string res = "";
+                // Code 1 is missing links and code 2 is library not found; any other code gives an
+                // empty text.
+                switch (num_erreur)
+                {
+                    case 1 :
+                        res = "Il manque des liaisons!";
+                        break;
+                    case 2 :
+                        res = "Bibliothèque non trouvée!";
+                        break;
+                }
+                return res;
+            }
+        }
+
+    }
+}
