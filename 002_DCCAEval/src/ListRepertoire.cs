@@ -149,12 +149,12 @@ namespace D_CCA_Eval
 		}
 
 		/// <summary>
-		/// Expands the given node and following siblings, but not the last sibling.
+		/// Expands the given node and the siblings that follow it.
 		/// </summary>
 		public void ExpandTree(TreeNode tree)
 		{
 			TreeNode t=tree;
-			while(t.NextNode!=null)
+			while(t!=null)
 			{
 				t.Expand();
 				t=t.NextNode;

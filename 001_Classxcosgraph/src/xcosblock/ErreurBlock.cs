@@ -8,6 +8,15 @@ namespace Class_xcos_graph.xcosblock
         Block b_e;
         int num_erreur;
 
+        /// <summary>
+        /// Error codes read by texte_erreur.
+        /// </summary>
+        public class Erreur
+        {
+            public const int SANSLIEN = 1;
+            public const int BIBLIO = 2;
+        }
+
         public ErreurBlock (Block b, int n_e)
         {
             b_e = b;
