@@ -313,7 +313,7 @@ sans les boucles
 						}
 					}
 				}
-				r=r1+1;/*finilasation de la boucle*/
+				r=r1;/*finilasation de la boucle*/
 			}
 			return r;
 		}
@@ -344,8 +344,7 @@ sans les boucles
 				for(int i=0;i<calcul.Length;i++)
 				{
 					string l=calcul[i];
-					// The loop returns its end index; the for increment then moves one past it
-					// again.
+					// The loop returns the index past //END_POUR; the for increment reaches it.
 					int i1=GenereCalculPour(calcul,i,sw);
 					if(i==i1)
 					{
@@ -357,7 +356,7 @@ sans les boucles
 						sw.WriteLine(l);
 					}
 					else
-								i=i1;
+								i=i1-1;
 				}
 			}
 			else

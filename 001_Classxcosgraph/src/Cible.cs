@@ -148,10 +148,9 @@ namespace Class_xcos_graph
                 w_xml.WriteString(s_meca.Nom_ip);
                 w_xml.WriteEndElement();
             }
-            w_xml.WriteEndElement();
-            // This runs after the CCA root is closed, so anything cons writes here sits outside
-            // that root element.
+            // The setpoint is written inside the CCA root.
             if (cons != null) cons.ExportDcca(w_xml);
+            w_xml.WriteEndElement();
             w_xml.WriteEndDocument();
             // permet d'effectuer l'assemblage final du document et de le vider
             w_xml.Close();

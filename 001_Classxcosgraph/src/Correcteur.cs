@@ -94,6 +94,11 @@ namespace Class_xcos_graph
 			foreach(Block b in l_block)
 				{
 				b.ListParam.Calcul(c_cor);
+				// The blocks of a super block are computed too.
+				foreach(Block bd in b.DIAGRAM.l_block)
+					{
+					bd.ListParam.Calcul(c_cor);
+					}
 				}
 			}
 

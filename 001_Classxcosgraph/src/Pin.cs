@@ -295,7 +295,7 @@ namespace Class_xcos_graph
 					}
 				}
 				string ligne1=ligne.Replace("name",name);
-				string ligne2=ligne1.Replace("link"+n_p+"_",l);
+				string ligne2=ligne1.Replace("link_",l);
 				return ligne2;
 			}
 			if((type_p==type_pin.IN_F)||(type_p==type_pin.OUT_F))
@@ -311,7 +311,7 @@ namespace Class_xcos_graph
 					l="("+l+"*"+Convert.ToInt32(fg).ToString()+")/"+decal_io.ToString();
 				}
 				string ligne1=ligne.Replace("name",s_name);
-				string ligne2=ligne1.Replace("link"+n_p+"_",l);
+				string ligne2=ligne1.Replace("link_",l);
 				return ligne2;
 			}
 			return ligne;

@@ -43,13 +43,13 @@ namespace Class_xcos_graph
                     switch (i)
                     {
                         case 0: t_v = s; i++; break;
-                        // The split keeps the "y" in the name: "BLKy_1" gives n_v "BLKy" and i_v
-                        // "_1". A "y_" at position 0 is not split.
+                        // The suffix keeps the "y": "BLKy_1" gives n_v "BLK" and i_v "y_1". A "y_"
+                        // at position 0 is not split.
                         case 1: n = s.IndexOf("y_");
                             if (n > 0)
                             {
-                                n_v = s.Substring(0, n + 1);
-                                i_v = s.Substring(n + 1);
+                                n_v = s.Substring(0, n);
+                                i_v = s.Substring(n);
                             }
                             else
                             {
@@ -64,8 +64,8 @@ namespace Class_xcos_graph
 
        public string NomVariable(string s_b)
         {
-            // Builds a variable name from the block name plus the index suffix, e.g. "B3" + "_1"
-            // gives "B3_1".
+            // Builds a variable name from the block name plus the suffix, e.g. "B3" + "y_1"
+            // gives "B3y_1", as DeclareVariable names it.
             return   s_b + i_v;
         }
        public string DeclareVariable(string n_b)
