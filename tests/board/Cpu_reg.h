@@ -1,0 +1,1 @@
+/* Stand-in for the CPU register header: nothing is needed here. */
