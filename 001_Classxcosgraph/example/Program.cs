@@ -36,16 +36,7 @@ namespace GenereCorrecteur
 			Correcteur cor = x.correcteur;
 			cor.SetName(Path.GetFileName(args[0]));
 			cor.cible = c;
-			if (cor.IsSplit) cor.SuprimeSplit();
-			cor.InitLiaison();
-			cor.LoadBiblio(biblio);
-			foreach (ListViewItem e in cor.ListErreur)
-				Console.WriteLine("Erreur " + e.Text + ": " + e.SubItems[1].Text);
-			cor.SetPinIO(null);
-			cor.OrdonanceBlock();
-			cor.InitBoolVariable();
-
-			// IO blocks, in order, onto the target's variables of the same direction.
+			// IO blocks, in the export's order, onto the target's variables of the same direction.
 			string[,] io = { { "IN_f", "IN_f" }, { "OUT_f", "OUT_f" }, { "CLKINV_f", "EVIN" } };
 			for (int k = 0; k < io.GetLength(0); k++)
 			{
@@ -57,6 +48,15 @@ namespace GenereCorrecteur
 					c.SetVariable(vars[i], noms[i], unites.Length > 0 ? unites[0] : "");
 				}
 			}
+			if (cor.IsSplit) cor.SuprimeSplit();
+			cor.InitLiaison();
+			cor.LoadBiblio(biblio);
+			foreach (ListViewItem e in cor.ListErreur)
+				Console.WriteLine("Erreur " + e.Text + ": " + e.SubItems[1].Text);
+			cor.SetPinIO(null);
+			cor.OrdonanceBlock();
+			cor.InitBoolVariable();
+
 			cor.InitGainIO();
 			cor.InitDecalIO();
 			cor.Calcul();
