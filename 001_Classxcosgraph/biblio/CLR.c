@@ -1,4 +1,4 @@
-// CLR: state space x(k+1)=Ad.x(k)+Bd.u(k), y(k)=C.x(k)+D.u(k), coefficients times DIV,
+// CLR: state space x(k+1)=Ad.x(k)+Bd.u(k), y(k)=C.x(k)+D.u(k), coefficients times DIV (65536),
 // BLK_x holds the state times DIV.
 //DEFINE
 #define N_BLK // NB_ETAT

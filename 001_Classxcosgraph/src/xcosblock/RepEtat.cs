@@ -99,24 +99,10 @@ namespace Class_xcos_graph.xcosblock
         }
 
         /// <summary>
-        /// One scale for every coefficient: 65536, halved while a coefficient times the scale
-        /// passes 2^20.
+        /// The coefficients' scale. It is fixed: the template's define takes it when the block
+        /// is loaded, before Calcul discretises the matrices.
         /// </summary>
-        public int C_div
-        {
-            get
-            {
-                double max = 0;
-                foreach (Matrice m in new Matrice[] { m_ad, m_bd, m_c, m_d })
-                    for (int i = 0; i < m.NbLignes; i++)
-                        for (int j = 0; j < m.NbColonnes; j++)
-                            max = Math.Max(max, Math.Abs(m[i, j]));
-                int div = 65536;
-                while (div > 1 && max * div > (1 << 20))
-                    div /= 2;
-                return div;
-            }
-        }
+        public const int C_div = 65536;
 
         public string AdaptGain(string e)
         {
