@@ -52,6 +52,7 @@ namespace D_CCA_Eval
 			TabPage tp=new TabPage(o.Titre);
 			TreeView tv=new TreeView();
 			tv.Dock=DockStyle.Fill;
+			tp.Controls.Add(tv);
 			using (XmlReader sr=XmlReader.Create(new StreamReader(o.Fichier_load)))
 			{
 				sr.MoveToContent();
@@ -60,7 +61,6 @@ namespace D_CCA_Eval
 					Livre l=(Livre)new XmlSerializer(typeof(Livre)).Deserialize(sr);
 					tv.Nodes.Add(l.Tree);
 					tv.NodeMouseDoubleClick+=delegate(object s,TreeNodeMouseClickEventArgs e) { l.Command(e.Node); };
-					tp.Controls.Add(tv);
 				}
 				else
 				{
@@ -76,7 +76,6 @@ namespace D_CCA_Eval
 					pb.SizeMode=PictureBoxSizeMode.Zoom;
 					tv.AfterSelect+=delegate(object s,TreeViewEventArgs e) { pb.Image=lr.RechercheFigure(e.Node); };
 					tv.NodeMouseDoubleClick+=delegate(object s,TreeNodeMouseClickEventArgs e) { lr.Command(e.Node); };
-					tp.Controls.Add(tv);
 					tp.Controls.Add(pb);
 				}
 			}
