@@ -47,13 +47,22 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// Compiles the generated controller with tests/board and returns the stepping program.
+        /// </summary>
+        static string Compile(string d, string options)
+        {
+            foreach (string f in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "board")))
+                File.Copy(f, Path.Combine(d, Path.GetFileName(f)));
+            Lance(d, "gcc", "-Wall -Werror " + options + "-o pas main.c");
+            return Path.Combine(d, "pas");
+        }
+
         [Fact]
         public void SampleControllerCompilesAndComputes()
         {
             string d = Genere(Path.Combine(Sample, "correcteur.xml"), Path.Combine(Sample, "cibles.xml"), "Axe");
-            foreach (string f in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "board")))
-                File.Copy(f, Path.Combine(d, Path.GetFileName(f)));
-            Lance(d, "gcc", "-Wall -Werror -o pas main.c");
+            Compile(d, "");
             // Input 1000: the loop with 0.5/(z-0.5) settles on 500, 1/(s+1) passes it, the two
             // tables give 600 then 300, and the BIGSOM_f output is 300 - 1000.
             Assert.Equal("L3=500 L5=500 L6=600 L7=300 out=-700", Lance(d, Path.Combine(d, "pas"), "1000 800").Trim());
@@ -74,6 +83,35 @@ namespace Tests
             Assert.Equal("Position", scil.SelectSingleNode("/CorUser/ListeVariable/Variable[nom='IN_1']/cca").InnerText);
             Assert.Equal("0.5", scil.SelectSingleNode("/CorUser/Consigne/Retard").InnerText);
             Assert.Contains("#define IN_1 Position", File.ReadAllText(Path.Combine(d, "correcteur.h")));
+        }
+
+        const string DeuxNiveaux = @"<XCos><Consigne><Generateur><Nom>Consigne</Nom><Diagram /></Generateur></Consigne><Correcteur>
+  <Block><block_name>IN_f</block_name><sim_name>IN_1</sim_name><Pin><name>input_1</name><link>3</link></Pin></Block>
+  <Block><block_name>SUPER_f</block_name><sim_name>SUPER_7</sim_name><Pin><name>pin_1</name><link>3</link></Pin><Pin><name>pout_1</name><link>5</link></Pin><Diagram>
+    <Block><block_name>IN_f</block_name><sim_name>OI</sim_name><Pin><name>input_1</name><link>1</link></Pin></Block>
+    <Block><block_name>SUPER_f</block_name><sim_name>SUPER_8</sim_name><Pin><name>pin_1</name><link>1</link></Pin><Pin><name>pout_1</name><link>2</link></Pin><Diagram>
+      <Block><block_name>IN_f</block_name><sim_name>II</sim_name><Pin><name>input_1</name><link>1</link></Pin></Block>
+      <Block><block_name>CLR</block_name><sim_name>CLR_9</sim_name><Pin><name>pin_1</name><link>1</link></Pin><Pin><name>pout_1</name><link>2</link></Pin>
+        <ListParam><Param><nom>rpar_1</nom><value>-2.0</value></Param><Param><nom>rpar_2</nom><value>2.0</value></Param><Param><nom>rpar_3</nom><value>1.0</value></Param><Param><nom>rpar_4</nom><value>0.0</value></Param><Param><nom>state_1</nom><value>0.0</value></Param></ListParam></Block>
+      <Block><block_name>OUT_f</block_name><sim_name>IO2</sim_name><Pin><name>output_1</name><link>2</link></Pin></Block>
+    </Diagram></Block>
+    <Block><block_name>OUT_f</block_name><sim_name>OO</sim_name><Pin><name>output_1</name><link>2</link></Pin></Block>
+  </Diagram></Block>
+  <Block><block_name>OUT_f</block_name><sim_name>OUT_1</sim_name><Pin><name>output_1</name><link>5</link></Pin></Block>
+</Correcteur></XCos>";
+
+        [Fact]
+        public void SuperBlockTwoLevelsDownWiredAndDiscretised()
+        {
+            string e = Path.Combine(Path.GetTempPath(), "exp_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(e);
+            File.WriteAllText(Path.Combine(e, "correcteur.xml"), DeuxNiveaux);
+            File.WriteAllText(Path.Combine(e, "cibles.xml"), File.ReadAllText(Path.Combine(Sample, "cibles.xml")).Replace(">0.01<", ">0.05<"));
+            string pas = Compile(Genere(Path.Combine(e, "correcteur.xml"), Path.Combine(e, "cibles.xml"), "Axe"), "-DSORTIE_SEULE ");
+            // 2/(s+2) at 0.05 s in SUPER_8: Ad = e^-0.1, Bd = 1 - e^-0.1, so input 100 gives 9.5
+            // after two steps and 100 once settled.
+            Assert.Equal("out=10", Lance(Path.GetDirectoryName(pas), pas, "100 2").Trim());
+            Assert.Equal("out=100", Lance(Path.GetDirectoryName(pas), pas, "100 200").Trim());
         }
 
         [Fact]

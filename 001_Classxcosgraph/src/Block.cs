@@ -147,7 +147,7 @@ namespace Class_xcos_graph
 						Pin p2=bp.RecherchePinIO(t_p,p1.NumPort);
 						if(p2!=null)
 						{
-							p1.Sim_Name=p2.nom_liaison;
+							p1.Sim_Name=p2.nom_liaison.Replace("_",bp.NumParent+"_");
 						}
 					}
 				}

@@ -91,14 +91,16 @@ namespace Class_xcos_graph
 		public void Calcul()
 			{
 			Console.WriteLine("Calcul...");
-			foreach(Block b in l_block)
+			Calcul(this);
+			}
+		
+		// The blocks of super blocks are computed too, at every depth.
+		private void Calcul(ListBlock l)
+			{
+			foreach(Block b in l.l_block)
 				{
 				b.ListParam.Calcul(c_cor);
-				// The blocks of a super block are computed too.
-				foreach(Block bd in b.DIAGRAM.l_block)
-					{
-					bd.ListParam.Calcul(c_cor);
-					}
+				Calcul(b.DIAGRAM);
 				}
 			}
 
