@@ -140,6 +140,8 @@ namespace Tests
             // Without a handler only rpar(:) and dstate(:) are listed.
             l = LibraryTests.Params("GAINBLK", "rpar_1", "0.5", "dstate_1", "3");
             Assert.Equal("{32768}", l.RemplaceValeur("{rpar(:)}", "rpar(:)"));
+            // A whole value, with or without a dot, drops the divisor.
+            Assert.Equal("y=x*3;", LibraryTests.Params("GAINBLK", "ipar_1", "3").ValeurParam("y=x*ipar_1/65536;"));
             Assert.Equal("{3}", l.RemplaceValeur("{dstate(:)}", "dstate(:)"));
         }
 
@@ -174,12 +176,42 @@ namespace Tests
             Assert.Equal("FOO_6", e[1].Text);
             Assert.Equal("Bibliothèque non trouvée!", e[1].SubItems[1].Text);
 
-            // The feedback through the split: SOM_2 waits for one active input, DLR_3 follows;
-            // OUT_1 waits for the DLR_3 output.
+            // FOO_6 has all its inputs first; the feedback through the split: SOM_2 waits for
+            // one active input, DLR_3 follows; OUT_1 waits for the DLR_3 output.
             c.OrdonanceBlock();
             Assert.True(c.IsOrdonnance);
             string[] ordre = Array.ConvertAll(c.block, b => b.sim_name);
-            Assert.Equal(new[] { "IN_1", "SOM_2", "DLR_3", "FOO_6", "OUT_1" }, ordre);
+            Assert.Equal(new[] { "IN_1", "FOO_6", "SOM_2", "DLR_3", "OUT_1" }, ordre);
+
+            // SOM_4 feeds SOM_3, so it comes first once IN_1 is ordered; K_5 has no input.
+            c = LibraryTests.Lit<Correcteur>(@"<Correcteur>
+  <Block><block_name>IN_f</block_name><sim_name>IN_1</sim_name><Pin><name>input_1</name><link>1</link></Pin></Block>
+  <Block><block_name>SUMMATION</block_name><sim_name>SOM_3</sim_name><Pin><name>pin_1</name><link>1</link></Pin><Pin><name>pin_2</name><link>2</link></Pin><Pin><name>pout_1</name><link>3</link></Pin></Block>
+  <Block><block_name>SUMMATION</block_name><sim_name>SOM_4</sim_name><Pin><name>pin_1</name><link>1</link></Pin><Pin><name>pout_1</name><link>2</link></Pin></Block>
+  <Block><block_name>CONST_m</block_name><sim_name>K_5</sim_name><Pin><name>pout_1</name><link>4</link></Pin></Block>
+</Correcteur>");
+            c.InitLiaison();
+            Assert.True(System.Threading.Tasks.Task.Run(() => c.OrdonanceBlock()).Wait(10000));
+            Assert.Equal(new[] { "IN_1", "SOM_4", "K_5", "SOM_3" }, Array.ConvertAll(c.block, b => b.sim_name));
+        }
+
+        static string Variables(Correcteur c)
+        {
+            c.InitLiaison();
+            c.InitBoolVariable();
+            using (StreamWriter w = new StreamWriter(new MemoryStream()))
+            {
+                c.DeclareBoolVariable(w);
+                c.GenereVariable(w);
+                w.Flush();
+                w.BaseStream.Position = 0;
+                return new StreamReader(w.BaseStream).ReadToEnd();
+            }
+        }
+
+        static Block Horloge(int i)
+        {
+            return new Block { block_name = "CLKINV_f", sim_name = "CLK_" + i, pin = new[] { new Pin { name = "inclk_1", link = i } } };
         }
 
         [Fact]
@@ -187,21 +219,18 @@ namespace Tests
         {
             Correcteur c = new Correcteur();
             for (int i = 1; i <= 17; i++)
-                c.l_block.Add(new Block { block_name = "CLKINV_f", sim_name = "CLK_" + i, pin = new[] { new Pin { name = "inclk_1", link = i } } });
-            c.InitLiaison();
-            c.InitBoolVariable();
-            StringWriter sw = new StringWriter();
-            using (StreamWriter w = new StreamWriter(new MemoryStream()))
-            {
-                c.DeclareBoolVariable(w);
-                c.GenereVariable(w);
-                w.Flush();
-                w.BaseStream.Position = 0;
-                string s = new StreamReader(w.BaseStream).ReadToEnd();
-                Assert.Contains("union word_bits EV1;", s);
-                Assert.Contains("#define Ev_16  EV0.bit.b15", s);
-                Assert.Contains("#define Ev_17  EV1.bit.b0", s);
-            }
+                c.l_block.Add(Horloge(i));
+            string s = Variables(c);
+            Assert.Contains("union word_bits EV1;", s);
+            Assert.Contains("#define Ev_16  EV0.bit.b15", s);
+            Assert.Contains("#define Ev_17  EV1.bit.b0", s);
+
+            // An event link two diagrams down takes the next bit.
+            c = LibraryTests.Lit<XCosScsM>(DeuxNiveaux.Replace("<Block><block_name>CLR", "<Block><block_name>CLKINV_f</block_name><sim_name>C</sim_name><Pin><name>inclk_1</name><link>9</link></Pin></Block><Block><block_name>CLR")).correcteur;
+            c.l_block.Add(Horloge(1));
+            s = Variables(c);
+            Assert.Contains("#define Ev_1  EV0.bit.b0", s);
+            Assert.Contains("#define Ev_8_9  EV0.bit.b1", s);
         }
 
         [Fact]
@@ -209,15 +238,18 @@ namespace Tests
         {
             string d = Path.Combine(Path.GetTempPath(), "bib_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(d);
-            File.WriteAllText(Path.Combine(d, "SUMMATION.c"), "//Calcul_Block\npout_1=0;\n//POUR i=1 TO IPAR\npout_1=pout_1 ipar_<i> pin_<i>;\n//END_POUR\na=1;\nb=2;\n//END_SEC\n");
+            File.WriteAllText(Path.Combine(d, "SUMMATION.c"), "//DEFINE\n#define N_BLK // IPAR \n//END_SEC\n//Calcul_Block\npout_1=0;\n//POUR i=1 TO IPAR\npout_1=pout_1 ipar_<i> pin_<i>;\nc=0.1*pin_<i>+1*pin_<i>*2;\n//END_POUR\na=1;\nb=2;\n//END_SEC\n");
             Block b = LibraryTests.Lit<Correcteur>(Boucle).block[3];
             Assert.True(b.LoadBibliXcos(d));
             MemoryStream m = new MemoryStream();
             StreamWriter w = new StreamWriter(m);
+            b.GenereDefine(w);
             b.GenereCalcul(w);
             w.Flush();
             string s = System.Text.Encoding.UTF8.GetString(m.ToArray());
-            Assert.Contains("Link_2=Link_2 + Link_1;\r\nLink_2=Link_2 - Link_5;".Replace("\r\n", Environment.NewLine), s);
+            // A line ending in a space keeps its last word; only a whole "1*" is dropped.
+            Assert.Contains("#define N_SOM_2 2", s);
+            Assert.Contains("Link_2=Link_2 + Link_1;\r\nc=0.1*Link_1+Link_1*2;\r\nLink_2=Link_2 - Link_5;".Replace("\r\n", Environment.NewLine), s);
             Assert.EndsWith("a=1;" + Environment.NewLine + "b=2;" + Environment.NewLine, s);
         }
     }

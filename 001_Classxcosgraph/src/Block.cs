@@ -306,8 +306,10 @@ sans les boucles
 							l=VarBlock(l);
 							l=NomDefine(l);
 							// Strips unit coefficients produced by substitution, e.g. "1*x"
-							// becomes "x"; "-1*x" loses its "1*" first and ends as "-x".
-							l=l.Replace("1*","");
+							// becomes "x"; "-1*x" loses its "1*" first and ends as "-x". A 1 that
+							// ends a longer number or a name, as in "11*x", "0.1*x" or "Link_1*x",
+							// stays.
+							l=System.Text.RegularExpressions.Regex.Replace(l,@"(?<![\w.])1\*","");
 							l=l.Replace("-1*","-");
 							sw.WriteLine(l);
 						}

@@ -31,9 +31,8 @@ namespace Class_xcos_graph
 
         void Decoupe(string l) 
         {
-            // The test joins the two checks with "||", so it passes for every string; a null line
-            // reaches TrimStart and throws NullReferenceException.
-            if (l != null || l != "") 
+            // A null or blank line, or the blank end of one, adds no word.
+            if (l != null && l.Trim() != "") 
             {
                 int pos;
                 string s = l.TrimStart();

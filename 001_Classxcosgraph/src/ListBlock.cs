@@ -252,6 +252,7 @@ namespace Class_xcos_graph
 			do
 				{
 				end_o = true;
+				int ordre_passe = ordre;
 				Console.WriteLine("ordance" + ordre);
 				//on ordonne tous les block IN_f et EVOUT ou...
 				foreach(Block b in this.l_block)
@@ -279,7 +280,8 @@ namespace Class_xcos_graph
 							//block precedement ordonancé
 							//les sortie deviennent active
 							//on teste l'etat des liaison
-							bool l_ready = false;
+							// A block with no input is ready at once.
+							bool l_ready = true;
 							int  l_n = 0;
 
 							foreach(Pin p in b.l_pin)
@@ -341,10 +343,11 @@ namespace Class_xcos_graph
 					{
 					ordre ++;
 					}
-				// The loop ends only once every block has an order. If a block never gets ready,
-				// even on a relaxed pass, boucle keeps growing, neither test ever passes again and
-				// the loop never ends.
-				boucle ++;
+				// The loop ends only once every block has an order. A pass that ordered a block is
+				// followed by a strict pass, one that ordered none by a relaxed pass. If a block
+				// never gets ready, even on a relaxed pass, boucle keeps growing, neither test ever
+				// passes again and the loop never ends.
+				boucle = (ordre == ordre_passe) ? boucle + 1 : 0;
 				}
 			while(end_o == false);
 			
@@ -429,6 +432,14 @@ namespace Class_xcos_graph
 						}
 					}
 				}
+			
+			foreach(Block bl in l_block)
+				{
+				if(bl.IsDiagram)
+					{
+					bl.DIAGRAM.SetBoolVar(ref w,ref b);
+					}
+				}
 			}
 		
 		/// <summary>
@@ -446,17 +457,9 @@ namespace Class_xcos_graph
 			
 			Console.WriteLine("Nombre de variable EV =" + nb);
 			
-			// The top level links take the first bits; the diagrams follow in block order, using
-			// the same counters.
+			// The top level links take the first bits; the diagrams follow in block order, at
+			// every depth, using the same counters.
 			SetBoolVar(ref nb_mot,ref nb_bit);
-			
-			foreach(Block b in l_block)
-				{
-				if(b.IsDiagram)
-					{
-					b.DIAGRAM.SetBoolVar(ref nb_mot,ref nb_bit);
-					}
-				}
 			}
 		
 		/// <summary>

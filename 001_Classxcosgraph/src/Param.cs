@@ -129,7 +129,7 @@ namespace Class_xcos_graph
 		public string ReplaceParam(string l)
 		{/*remplacement du paramètre*/
 			string res;
-			if(v_p.Contains(".")&&IsEntier)
+			if(IsEntier)
 			{
 				res=l.Replace("/65536","");
 				res=res.Replace(n_p,ValeurParam.ToString());
