@@ -65,6 +65,7 @@ namespace Tests
             Assert.Equal("IN_s", sup.DIAGRAM.LBlockNom("IN_f")[0]);
             Assert.True(c.TestBlock("SUMMATION"));
             Assert.Equal(2, x.consigne.gene[0].diagram.l_block.Count);
+            Assert.Equal("SUMMATION", Lit<BlockXcos>("<BlockXcos><Nom>SUMMATION</Nom></BlockXcos>").Nom);
         }
 
         [Fact]
@@ -107,6 +108,38 @@ namespace Tests
             Assert.Equal("X", c.CodeProcess);
             Assert.Null(l.LitCible("Inconnue"));
             Assert.Null(c.TabUnite("Inconnue"));
+            Assert.Equal(c.servo.LitGainUnite("tr/mn", "EID210"), c.servo.GainVitesse("tr/mn", "EID210"));
+
+            // Only the variables of a direction after the first nb lose their correspondent.
+            c.l_variable.Add(new VariableCible { Direction = "OUT_f", cca = "Vitesse", n_cor = "OUT_2" });
+            c.SetVariable("OUT_f", 1);
+            Assert.Equal("Commande", c.LitVariable("OUT_1", "OUT_f"));
+            Assert.Equal("", c.LitVariable("OUT_2", "OUT_f"));
+            Assert.Equal("Axe", new Cible("Axe").TreeCible.Text);
+
+            VariableCible v = new VariableCible { Direction = "EVOUT", n_cor = "x", Gain = 2 };
+            Assert.Equal("EVOUT", v.Direction);
+            Assert.Equal("x*2+xa", v.GainVariable("x+xa"));
+        }
+
+        [Fact]
+        public void NumbersKeepTheirDotWhateverTheCulture()
+        {
+            System.Globalization.CultureInfo avant = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
+            try
+            {
+                StringWriter sw = new StringWriter();
+                new XmlSerializer(typeof(ServoMeca)).Serialize(sw, new ServoMeca { Reducteur = "0.5" });
+                ServoMeca s = Lit<ServoMeca>(sw.ToString());
+                Assert.Equal("0.005", s.Tev);
+                Assert.Equal("0.5", s.Reducteur);
+                Assert.Equal(0.25, new Class_xcos_graph.cible.ParamCible { ValFloat = 0.25 }.ValFloat);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = avant;
+            }
         }
 
         static string Config(string dossier)
@@ -187,6 +220,9 @@ namespace Tests
             CourbesParam cp = new CourbesParam();
             cp.AddCourbe(new CourbeParam { nom = "y", courbe = c });
             Assert.Equal("Y (mm)", cp.axey);
+            cp = new CourbesParam { axey = "Y" };
+            cp.AddCourbe(new CourbeParam { nom = "y", courbe = c });
+            Assert.Equal("Y", cp.axey);
             Assert.NotNull(cp.Recherche("y", "mesure"));
 
             Assert.False(c.EffacerListPoint("y", "xcos"));
@@ -209,6 +245,8 @@ namespace Tests
             Matrice ab = new Matrice(new double[,] { { 1, 2 }, { 3, 4 } }) * b;
             Assert.Equal(5, ab[0, 0]);
             Assert.Equal(11, ab[1, 0]);
+            b.Initialise("3 4");
+            Assert.Equal(4, b[1, 0]);
             // A product of mismatched sizes gives a 1x1 zero matrix.
             Assert.Equal("(1,1)", (b * b).Length);
         }

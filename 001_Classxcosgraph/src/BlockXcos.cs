@@ -11,6 +11,10 @@ namespace Class_xcos_graph
         string name;
         bool source;
 
+        public BlockXcos() : this("")
+        {
+        }
+
         public BlockXcos(string n)
         {
             name = n;

@@ -218,11 +218,7 @@ namespace Class_xcos_graph
             }
         }
 
-        /// <summary>
-        /// This constructor leaves l_process, comp and l_pc null, so the tree, parameter and
-        /// process members fail on an object built this way.
-        /// </summary>
-        public Cible(string n)
+        public Cible(string n) : this()
         {
             n_cible = n;
             l_variable = new ArrayList();
@@ -414,9 +410,8 @@ namespace Class_xcos_graph
         }
 
         /// <summary>
-        /// Clears the correspondent of variables in direction n. With nb=0 every one is cleared;
-        /// otherwise the counter i only grows after a clear, so while i is 0 nothing passes
-        /// i&gt;nb.
+        /// Clears the correspondent of the variables in direction n after the first nb; with nb=0
+        /// every one is cleared.
         /// </summary>
         public void SetVariable(string n , int nb)
         {
@@ -425,12 +420,12 @@ namespace Class_xcos_graph
             {
                 if (v_c.Direction == n)
                 {
+                    i++;
                     System.Console.Write(v_c.n_cor + " " + v_c.Direction);
                     if (((i > nb)||(nb == 0)) && (v_c.n_cor != ""))
                     {
                         v_c.n_cor = "";
                         System.Console.WriteLine(" Raz...");
-                        i++;
                     }
                     else System.Console.WriteLine();
                 }

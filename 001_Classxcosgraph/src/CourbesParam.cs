@@ -18,8 +18,8 @@ namespace Class_xcos_graph
 		}
 		
 		/// <summary>
-		/// With a single unit, the text inside the parentheses of axey is replaced by it. When axey
-		/// has no parentheses, Unite is empty and Replace throws ArgumentException.
+		/// With a single unit, the text inside the parentheses of axey is replaced by it; an axey
+		/// without that text is left as it is.
 		/// </summary>
 		public void AddCourbe(CourbeParam cp)
 		{
@@ -27,7 +27,7 @@ namespace Class_xcos_graph
 			{
 				a_c.Add(cp);
 				string [] tu_cp = cp.courbe.TabUnite;
-				if(tu_cp.Length == 1)
+				if(tu_cp.Length == 1 && Unite != "")
 					axey = axey.Replace(Unite, tu_cp[0]);
 			}
 		}

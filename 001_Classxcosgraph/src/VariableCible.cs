@@ -107,8 +107,6 @@ namespace Class_xcos_graph
 			set
 			{
 				string str = (string) value;
-				// The setter has no case for "EVOUT", so outpute does not survive a round trip; it
-				// comes back as NonDef.
 				switch ( str )
 				{
 					case "IN_f" :
@@ -119,6 +117,9 @@ namespace Class_xcos_graph
 						break;
 					case "EVIN" :
 						d_var = DirectionVar.inpute;
+						break;
+					case "EVOUT" :
+						d_var = DirectionVar.outpute;
 						break;
 					default :
 						d_var = DirectionVar.NonDef;
@@ -354,14 +355,14 @@ namespace Class_xcos_graph
 		public string GainVariable (string s_in)
 		{
 			string res = s_in;
-			// Every occurrence of the name is replaced, including inside longer identifiers; for
-			// example with cor "x" and gain 2, "x+xa" becomes "x*2+x*2a".
+			// Only the name as a whole word is replaced; for example with cor "x" and gain 2,
+			// "x+xa" becomes "x*2+xa".
 			if (s_in.Contains( this.cor))
 			{
 				if (v_unite.gain != 1)
 				{
-					string cv = this.cor + "*" + v_unite.Gain ;
-					res = s_in.Replace(this.cor, cv);
+					string cv = this.cor + "*" + v_unite.gain.ToString(System.Globalization.CultureInfo.InvariantCulture) ;
+					res = System.Text.RegularExpressions.Regex.Replace(s_in, @"\b" + System.Text.RegularExpressions.Regex.Escape(this.cor) + @"\b", cv);
 				}
 			}
 			return res;

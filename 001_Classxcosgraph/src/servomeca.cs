@@ -42,15 +42,14 @@ namespace Class_xcos_graph
 		{
 			get
 			{
-				return reducteur.ToString();
+				return reducteur.ToString(CultureInfo.InvariantCulture);
 			}
 			set
 			{
 				if (value != null)
 				{
 					string str = (string) value;
-					// Parsed with en-US rules so that "0.5" reads the same on a French system; the
-					// getter, however, formats with the current culture.
+					// Written and parsed with a dot, so "0.5" reads the same on a French system.
 					NumberFormatInfo nfi = new CultureInfo("en-US", false).NumberFormat;
 					reducteur = float.Parse(str, nfi);
 				}
@@ -62,7 +61,7 @@ namespace Class_xcos_graph
 		{
 			get
             {
-                return nb_dents.ToString();
+                return nb_dents.ToString(CultureInfo.InvariantCulture);
 			}
 			set
 			{
@@ -80,7 +79,7 @@ namespace Class_xcos_graph
 		{
 			get
 			{
-				return module.ToString();
+				return module.ToString(CultureInfo.InvariantCulture);
 			}
 			set
 			{
@@ -122,7 +121,7 @@ namespace Class_xcos_graph
 		{
 			get
 			{
-				return (tev.ToString());
+				return (tev.ToString(CultureInfo.InvariantCulture));
 			}
 			set
 			{
@@ -208,7 +207,7 @@ namespace Class_xcos_graph
 
 			// The factor 4 counts four edges per encoder line.
 			if (unite == "tr/mn")
-				gain = 4*codeur*mtev/60;
+				gain = 60/(4*codeur*mtev);
 			else if (unite == "rad/s") 
 				gain = 6.28318F/(4*codeur*mtev);
 			else if (unite == "mm/s")

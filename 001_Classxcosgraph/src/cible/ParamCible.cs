@@ -98,8 +98,7 @@ namespace Class_xcos_graph.cible
         {
             get
             {
-                // Read with the invariant culture, but the setter writes with the current culture,
-                // so on a comma-decimal system a written value may not read back.
+                // Written and read with the invariant culture, whatever the system's.
                 double v = System.Convert.ToDouble(_valeur, CultureInfo.InvariantCulture);
                 return v;
             }
@@ -107,7 +106,7 @@ namespace Class_xcos_graph.cible
             {
                 // The value is cut to float precision before it is stored.
                 float v = (float)value;
-                _valeur = v.ToString();
+                _valeur = v.ToString(CultureInfo.InvariantCulture);
             }
         }
 

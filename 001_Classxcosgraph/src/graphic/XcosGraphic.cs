@@ -24,7 +24,7 @@ namespace Class_xcos_graph.graphic
         {
             get
             {
-                return p_object.ToString();
+                return p_object.X.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + p_object.Y.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
             set
             {
@@ -45,9 +45,7 @@ namespace Class_xcos_graph.graphic
         [XmlElement("Taille")]
         public string Taille
         {
-            // Returns SizeF's own text form, not the "w h" form the setter parses, so a serialize
-            // and reload round trip does not read back.
-            get { return s_object.ToString(); }
+            get { return s_object.Width.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + s_object.Height.ToString(System.Globalization.CultureInfo.InvariantCulture); }
 
             set
             {
@@ -67,8 +65,8 @@ namespace Class_xcos_graph.graphic
             // as when it was never loaded.
             if ((!s_object.IsEmpty) && (!p_object.IsEmpty))
             {
-                Pen p = new Pen(Color.Gray, 1);
-                g.DrawRectangle(p, p_object.X, p_object.Y, s_object.Width, s_object.Height);
+                using (Pen p = new Pen(Color.Gray, 1))
+                    g.DrawRectangle(p, p_object.X, p_object.Y, s_object.Width, s_object.Height);
             }
         }
 

@@ -414,7 +414,7 @@ namespace Class_xcos_graph.matrice
 		public void Initialise(string s)
 		{
 			//s contient les coéfficients séparés par un ' '
-			string s_copie = s;
+			string s_copie = s + " ";
 			
 			for(int i = 0; i < this.NbLignes; i ++)
 			{
