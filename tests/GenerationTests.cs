@@ -11,8 +11,8 @@ namespace Tests
     public class GenerationTests
     {
         static readonly string Racine = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", ".."));
-        static readonly string Biblio = Path.Combine(Racine, "001_Classxcosgraph", "biblio");
-        static readonly string Sample = Path.Combine(Racine, "001_Classxcosgraph", "example", "sample");
+        static readonly string Biblio = Path.Combine(Racine, "Class_xcos_graph", "biblio");
+        static readonly string Sample = Path.Combine(Racine, "Class_xcos_graph", "example", "sample");
 
         /// <summary>
         /// Runs the example program in a new folder and returns that folder.
