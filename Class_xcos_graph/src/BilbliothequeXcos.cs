@@ -32,7 +32,6 @@ namespace Class_xcos_graph
 			
 			string s;
 			//on parcour le fichier en cherchant les fonctions
-			DecoupeLigneC dlc = null;
 			while((s=sr.ReadLine())!=null)
 				{
 				//on recherche des section
@@ -68,23 +67,17 @@ namespace Class_xcos_graph
 						{
 						//cas des define de variable locale
 						case SectionCode.DEFINE :
-							dlc = new DecoupeLigneC(s);
 							// DEFINE, CONST and VARIABLE lines share one list; the accessors below
 							// sort them again by nom_section.
-							a_variable.Add(new DefineBlock(dlc));
-							dlc = null;
+							a_variable.Add(new DefineBlock(new DecoupeLigneC(s)));
 							break;
 						
 						case SectionCode.CONST :
-							dlc = new DecoupeLigneC(s);
-							a_variable.Add(new ConstantBlock(dlc));
-							dlc = null;
+							a_variable.Add(new ConstantBlock(new DecoupeLigneC(s)));
 							break;
 						
 						case SectionCode.VARIABLE :
-							dlc = new DecoupeLigneC(s);
-							a_variable.Add(new VariableBlock(dlc));
-							dlc = null;
+							a_variable.Add(new VariableBlock(new DecoupeLigneC(s)));
 							break;
 						
 						//cas des macro fonction qui initialise les block

@@ -408,9 +408,8 @@ sans les boucles
 			{
 				if(value!=null)
 				{
-					Pin []pins=(Pin [])value;
 					l_pin.Clear();
-					foreach(Pin p in pins)
+					foreach(Pin p in value)
 					{
 						l_pin.Add(p);
 					}
@@ -473,8 +472,7 @@ sans les boucles
 		{
 			get
 			{
-				string l="nom="+nom+", n_sim="+nom_sim;
-				return l;
+				return "nom="+nom+", n_sim="+nom_sim;
 			}
 		}
 		public bool IsDiagram

@@ -498,7 +498,6 @@ namespace Class_xcos_graph
         /// </summary>
         public string[] TabUnite(string n_cca)
         {
-            ArrayList l_u = new ArrayList();
             foreach (VariableCible v_c in l_variable)
             {
                 if (v_c.cca == n_cca)
@@ -624,9 +623,8 @@ namespace Class_xcos_graph
                 // A null assignment leaves the existing list untouched.
                 if (value != null)
                 {
-                    Process[] lp = value;
                     l_process.Clear();
-                    foreach (Process p_i in lp)
+                    foreach (Process p_i in value)
                     {
                         l_process.Add(p_i);
                     }
@@ -647,10 +645,9 @@ namespace Class_xcos_graph
             {
                 if (value != null)
                 {
-                    VariableCible[] v_ct = value;
                     l_variable.Clear();
                   
-                    foreach (VariableCible v_c in v_ct)
+                    foreach (VariableCible v_c in value)
                     {
                         l_variable.Add(v_c);
                     }

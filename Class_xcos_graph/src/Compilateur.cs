@@ -315,9 +315,8 @@ namespace Class_xcos_graph
             {
                 if (value != null)
                 {
-                    string[] t_rep = value;
                     a_rep_gcc.Clear();
-                    foreach (string s in t_rep)
+                    foreach (string s in value)
                     {
                         a_rep_gcc.Add(s);
                     }
@@ -338,9 +337,8 @@ namespace Class_xcos_graph
             {
                 if (value != null)
                 {
-                    string[] t_rep = value;
                     a_link.Clear();
-                    foreach (string s in t_rep)
+                    foreach (string s in value)
                     {
                         a_link.Add(s);
                     }
@@ -361,9 +359,8 @@ namespace Class_xcos_graph
             {
                 if (value != null)
                 {
-                    string[] t_rep = value;
                     a_lib.Clear();
-                    foreach (string s in t_rep)
+                    foreach (string s in value)
                     {
                         a_lib.Add(s);
                     }

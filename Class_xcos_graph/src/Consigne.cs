@@ -34,11 +34,10 @@ namespace Class_xcos_graph
             {
                 if (value != null)
                 {
-                    Generateur[] g = value;
                     a_gene.Clear();
-                    for (int i = 0; i < g.Length; i += 1)
+                    for (int i = 0; i < value.Length; i += 1)
                     {
-                        a_gene.Add(g[i]);
+                        a_gene.Add(value[i]);
                     }
                 }
             }

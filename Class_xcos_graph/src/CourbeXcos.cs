@@ -70,10 +70,9 @@ namespace Class_xcos_graph
             {
                 if (value != null)
                 {
-                    string s = value;
                     NumberFormatInfo fi = new CultureInfo("en-US", false).NumberFormat;
                     // A non-numeric value throws FormatException during deserialisation.
-                    f_te = float.Parse(s, fi);
+                    f_te = float.Parse(value, fi);
                 }
             }
         }        
@@ -91,9 +90,8 @@ namespace Class_xcos_graph
             {
                 if (value != null) 
                 {
-                    ListPoint[] t_point = value;
                     a_courbe.Clear();
-                    foreach (ListPoint p in t_point) 
+                    foreach (ListPoint p in value) 
                     {
                         a_courbe.Add(p);
                     }

@@ -821,9 +821,8 @@ namespace Class_xcos_graph
 				//dezerialisation
 				if(value != null)
 					{
-					Block[] tb = (Block[]) value;
 					l_block.Clear();
-					foreach(Block b in tb)
+					foreach(Block b in value)
 						{
 						l_block.Add(b);
 						}

@@ -47,9 +47,8 @@ namespace Class_xcos_graph
             {
                 if (value != null)
                 {
-                    Cible[] t_courbe = value;
                     l_cible.Clear();
-                    foreach (Cible c in t_courbe)
+                    foreach (Cible c in value)
                     {
                         l_cible.Add(c);
                     }

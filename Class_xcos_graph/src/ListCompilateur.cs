@@ -193,9 +193,8 @@ namespace Class_xcos_graph
 				//dezerialisation
 				if(value != null)
 					{
-					Compilateur[] tb = (Compilateur[]) value;
 					a_comp.Clear();
-					foreach(Compilateur c in tb)
+					foreach(Compilateur c in value)
 						{
 						a_comp.Add(c);
 						}

@@ -30,9 +30,8 @@ namespace Class_xcos_graph
             {
                 if (value != null)
                 {
-                    ListPoint[] t_point = value;
                     a_courbe.Clear();
-                    foreach (ListPoint p in t_point)
+                    foreach (ListPoint p in value)
                     {
                         a_courbe.Add(p);
                     }

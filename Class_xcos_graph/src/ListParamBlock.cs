@@ -243,10 +243,9 @@ namespace Class_xcos_graph
             {
                 if (value != null)
                 {
-                    Param[] tp = value;
                     a_par.Clear();
 
-                    foreach (Param p_i in tp)
+                    foreach (Param p_i in value)
                     {
                         a_par.Add(p_i);
                     }

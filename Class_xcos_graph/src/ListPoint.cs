@@ -42,8 +42,7 @@ namespace Class_xcos_graph
 			// Must be an integer string; an unnamed curve is named from its number.
 			set
 			{
-				string l=(string)value;
-				num=int.Parse(l);
+				num=int.Parse(value);
 				if(s_nom=="")
 				{
 					s_nom="courbe "+num.ToString();
@@ -72,8 +71,7 @@ namespace Class_xcos_graph
 			{
 				if(value!=null)
 				{
-					string l=(string)value;
-					int x=int.Parse(l,System.Globalization.NumberStyles.AllowHexSpecifier);
+					int x=int.Parse(value,System.Globalization.NumberStyles.AllowHexSpecifier);
 					int cr=(x & 0xff0000) >> 16;
 					int cg=(x & 0x00ff00) >> 8;
 					int cb=(x & 0x0000ff );
@@ -94,13 +92,10 @@ namespace Class_xcos_graph
 			{
 				if(value!=null)
 				{
-					float[] fl=(float[])value;
 					a_point.Clear();
-					float f;
-					foreach(float v in fl)
+					foreach(float v in value)
 					{
-						f=(float)v;
-						a_point.Add(f);
+						a_point.Add(v);
 					}
 				}
 			}

@@ -39,11 +39,10 @@ namespace Class_xcos_graph
 			set{
 				if(value != null)
 				{
-					string [] ts_unite = value;
 					a_unite.Clear();
-					for(int i = 0; i < ts_unite.Length; i ++)
+					for(int i = 0; i < value.Length; i ++)
 					{
-						a_unite.Add(ts_unite[i]);
+						a_unite.Add(value[i]);
 					}
 				}
 			}

@@ -54,8 +54,7 @@ namespace Class_xcos_graph
 		{
 			get
 			{
-				string l=n_p+"= "+ v_p;
-				return l;
+				return n_p+"= "+ v_p;
 			}
 		}
 		public type_par Type
@@ -87,8 +86,7 @@ namespace Class_xcos_graph
 				// Only values written with a dot are read as doubles; "2" gives 0.
 				if(v_p.Contains("."))
 				{
-					double d=Convert.ToDouble(v_p,System.Globalization.CultureInfo.InvariantCulture);
-					return d;
+					return Convert.ToDouble(v_p,System.Globalization.CultureInfo.InvariantCulture);
 				}
 				return 0;
 

@@ -272,9 +272,7 @@ namespace Class_xcos_graph
 			if((type_p==type_pin.INPUT_E)||(type_p==type_pin.OUTPUT_E))
 			{
 				l="Ev"+n_p+"_"+liaison.ToString();
-				string ligne1=ligne.Replace("name",s_name);
-				string ligne2=ligne1.Replace("ev_",l);
-				return ligne2;
+				return ligne.Replace("name",s_name).Replace("ev_",l);
 			}
 			if(type_p==type_pin.INPUT_F)
 			{
@@ -294,14 +292,11 @@ namespace Class_xcos_graph
 						name="("+s_name+"*"+Convert.ToInt32(fg).ToString()+")/"+decal_io.ToString();
 					}
 				}
-				string ligne1=ligne.Replace("name",name);
-				string ligne2=ligne1.Replace("link_",l);
-				return ligne2;
+				return ligne.Replace("name",name).Replace("link_",l);
 			}
 			if((type_p==type_pin.IN_F)||(type_p==type_pin.OUT_F))
 			{
-				string ligne1=ligne.Replace(nom,l);
-				return ligne1;
+				return ligne.Replace(nom,l);
 			}
 			if(type_p==type_pin.OUTPUT_F)
 			{
@@ -310,9 +305,7 @@ namespace Class_xcos_graph
 					float fg=f_gain*decal_io;
 					l="("+l+"*"+Convert.ToInt32(fg).ToString()+")/"+decal_io.ToString();
 				}
-				string ligne1=ligne.Replace("name",s_name);
-				string ligne2=ligne1.Replace("link_",l);
-				return ligne2;
+				return ligne.Replace("name",s_name).Replace("link_",l);
 			}
 			return ligne;
 		}

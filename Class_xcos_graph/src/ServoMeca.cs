@@ -48,10 +48,9 @@ namespace Class_xcos_graph
 			{
 				if (value != null)
 				{
-					string str = (string) value;
 					// Written and parsed with a dot, so "0.5" reads the same on a French system.
 					NumberFormatInfo nfi = new CultureInfo("en-US", false).NumberFormat;
-					reducteur = float.Parse(str, nfi);
+					reducteur = float.Parse(value, nfi);
 				}
 			}
 		}
@@ -67,9 +66,8 @@ namespace Class_xcos_graph
 			{
 				if (value != null)
 				{
-					string str = (string) value;
 					NumberFormatInfo nfi = new CultureInfo("en-US", false).NumberFormat;
-					nb_dents = float.Parse(str, nfi);
+					nb_dents = float.Parse(value, nfi);
 				}
 			}
 		}
@@ -85,9 +83,8 @@ namespace Class_xcos_graph
 			{
 				if (value != null)
 				{
-					string str = (string) value;
 					NumberFormatInfo nfi = new CultureInfo("en-US", false).NumberFormat;
-					module = float.Parse(str, nfi);
+					module = float.Parse(value, nfi);
 				}
 			}
 		}
@@ -106,9 +103,8 @@ namespace Class_xcos_graph
 			{
 				if (value != null)
 				{
-					string[] str = (string[]) value;
                     l_ip.Clear();
-					foreach (string s in str)
+					foreach (string s in value)
 					{
 						l_ip.Add(s);
 					}
@@ -127,9 +123,8 @@ namespace Class_xcos_graph
 			{
 				if (value != null)
 				{
-					string str = (string) value;
 					NumberFormatInfo nfi = new CultureInfo("en-US", false).NumberFormat;
-					tev = float.Parse(str, nfi);
+					tev = float.Parse(value, nfi);
 				}
 			}
 		}
@@ -145,9 +140,8 @@ namespace Class_xcos_graph
 			{
 				if (value != null)
 				{
-					string str = (string) value;
 					// Unlike the other setters, this parse uses the current culture.
-					codeur = float.Parse(str);
+					codeur = float.Parse(value);
 				}
 			}
 		}
@@ -172,8 +166,7 @@ namespace Class_xcos_graph
 			{
 				// Pitch circumference = π × teeth × module; for example 20 teeth with module 2
 				// gives about 125.66 mm per turn.
-				float Diametre = (float) (Math.PI*(double) nb_dents*(double) module);
-				return Diametre;
+				return (float) (Math.PI*nb_dents*module);
 			}
 		}
 

@@ -106,8 +106,7 @@ namespace Class_xcos_graph
 			}
 			set
 			{
-				string str = (string) value;
-				switch ( str )
+				switch ( value )
 				{
 					case "IN_f" :
 						d_var = DirectionVar.input;
@@ -166,9 +165,8 @@ namespace Class_xcos_graph
 
 			set
 			{
-				string str = (string) value;
 				// An unknown type string leaves t_var as it was rather than resetting it to VOID.
-				switch ( str )
+				switch ( value )
 				{
 					case "bool" :
 						t_var = TypeVar.BOOL;
@@ -229,9 +227,8 @@ namespace Class_xcos_graph
                 // A null array keeps the current units; any other array replaces them all.
                 if (value != null)
                 {
-                    Unite[] _tunit = (Unite[])value;
                     l_unite.Clear();
-                    foreach (Unite u in _tunit)
+                    foreach (Unite u in value)
                     {
                         l_unite.Add(u);
                     }
@@ -281,10 +278,9 @@ namespace Class_xcos_graph
                 // unit, which starts as "inc".
                 if (value != null)
                 {
-                    string _u = (string)value;
                     foreach (Unite u in l_unite)
                     {
-                        if (u.Nom == _u)
+                        if (u.Nom == value)
                         {
                             v_unite = u;
                             break;

@@ -55,9 +55,8 @@ namespace D_CCA_Eval
 				// Each array setter ignores null and replaces the whole list otherwise.
 				if (value!=null)
 				{
-					Document[] d=value;
 					a_document.Clear();
-					foreach(Document doc in d)
+					foreach(Document doc in value)
 						a_document.Add(doc);
 				}
 			}
@@ -77,9 +76,8 @@ namespace D_CCA_Eval
 			{ 
 				if (value!=null)
 				{
-					Exemple[] e=value;
 					a_exemple.Clear();
-					foreach(Exemple ex in e)
+					foreach(Exemple ex in value)
 						a_exemple.Add(ex);
 				}
 			}
@@ -99,9 +97,8 @@ namespace D_CCA_Eval
 			{ 
 				if (value!=null)
 				{
-					Logiciel[] l=value;
 					a_logiciel.Clear();
-					foreach(Logiciel log in l)
+					foreach(Logiciel log in value)
 						a_logiciel.Add(log);
 				}
 			}

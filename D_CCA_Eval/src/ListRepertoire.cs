@@ -45,9 +45,8 @@ namespace D_CCA_Eval
 			{ 
 				if (value!=null)
 				{
-					ImageTree[] e=value;
 					a_image.Clear();
-					foreach(ImageTree im in e)
+					foreach(ImageTree im in value)
 						a_image.Add(im);
 				}
 			}
@@ -66,9 +65,8 @@ namespace D_CCA_Eval
 			{ 
 				if (value!=null)
 				{
-					Figure[] e=value;
 					a_figure.Clear();
-					foreach(Figure f in e)
+					foreach(Figure f in value)
 						a_figure.Add(f);
 				}
 			}

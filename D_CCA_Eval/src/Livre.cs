@@ -42,9 +42,8 @@ namespace D_CCA_Eval
 				// A null from the serializer leaves the current exercises unchanged.
 				if (value!=null)
 				{
-					Exercice[] e=value;
 					a_exercice.Clear();
-					foreach(Exercice ex in e)
+					foreach(Exercice ex in value)
 						a_exercice.Add(ex);
 				}
 			}

@@ -51,9 +51,8 @@ namespace D_CCA_Eval
 			{ 
 				if (value!=null)
 				{
-					Repertoire[] r=value;
 					a_repertoire.Clear();
-					foreach(Repertoire rep in r)
+					foreach(Repertoire rep in value)
 						a_repertoire.Add(rep);
 				}
 			}
@@ -72,9 +71,8 @@ namespace D_CCA_Eval
 			{ 
 				if (value!=null)
 				{
-					Document[] d=value;
 					a_document.Clear();
-					foreach(Document doc in d)
+					foreach(Document doc in value)
 						a_document.Add(doc);
 				}
 			}

@@ -162,10 +162,9 @@ namespace Class_xcos_graph.cible
 			set
 			{
 				if (value != null) {
-					ParamCible[] tpc = value;
 					a_pc.Clear();
-					for (int i = 0; i < tpc.Length; i += 1) {
-						a_pc.Add(tpc[i]);
+					for (int i = 0; i < value.Length; i += 1) {
+						a_pc.Add(value[i]);
 					}
 				}
 			}

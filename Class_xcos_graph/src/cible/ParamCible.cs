@@ -83,13 +83,11 @@ namespace Class_xcos_graph.cible
             {
                 // Parsed with the current culture; this throws if the stored value is not an
                 // integer.
-                int v = int.Parse(_valeur);
-                return v;
+                return int.Parse(_valeur);
             }
             set
             {
-                int v = value;
-                _valeur = v.ToString();
+                _valeur = value.ToString();
             }
         }
 
@@ -99,8 +97,7 @@ namespace Class_xcos_graph.cible
             get
             {
                 // Written and read with the invariant culture, whatever the system's.
-                double v = System.Convert.ToDouble(_valeur, CultureInfo.InvariantCulture);
-                return v;
+                return System.Convert.ToDouble(_valeur, CultureInfo.InvariantCulture);
             }
             set
             {
@@ -114,8 +111,7 @@ namespace Class_xcos_graph.cible
         {
             get
             {
-                TreeNode tn = new TreeNode(_nom + "=" + _valeur);
-                return tn;
+                return new TreeNode(_nom + "=" + _valeur);
             }
         }
         #endregion

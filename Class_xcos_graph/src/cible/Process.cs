@@ -51,8 +51,7 @@ namespace Class_xcos_graph.cible
             // and a null one throws NullReferenceException.
             set 
             {
-                string s = value;
-                code_p = s[0];
+                code_p = value[0];
             }
         }
 
@@ -83,9 +82,8 @@ namespace Class_xcos_graph.cible
             {
                 if (value != null)
                 {
-                    string[] t_rep = value;
                     a_ip.Clear();
-                    foreach (string s in t_rep)
+                    foreach (string s in value)
                     {
                         a_ip.Add(s);
                     }
@@ -106,9 +104,8 @@ namespace Class_xcos_graph.cible
             {
                 if (value != null)
                 {
-                    ParamCible[] t_rep = value;
                     a_param.Clear();
-                    foreach (ParamCible p in t_rep)
+                    foreach (ParamCible p in value)
                     {
                         a_param.Add(p);
                     }

@@ -28,15 +28,14 @@ namespace Class_xcos_graph.graphic
             }
             set
             {
-                String s = value;
-                int n = s.IndexOf(' ');
+                int n = value.IndexOf(' ');
 
                 // The value must hold a space; without one IndexOf gives -1 and Substring throws.
                 // The second part keeps its leading space, which Convert.ToDecimal accepts, so
                 // "10.5 20" gives X=10.5, Y=20.
-                String t1 = s.Substring(0, n);
+                String t1 = value.Substring(0, n);
                 p_object.X = (float)Convert.ToDecimal(t1, System.Globalization.CultureInfo.InvariantCulture);
-                t1 = s.Substring(n);
+                t1 = value.Substring(n);
                 p_object.Y = (float)Convert.ToDecimal(t1, System.Globalization.CultureInfo.InvariantCulture);
 
             }
@@ -49,11 +48,10 @@ namespace Class_xcos_graph.graphic
 
             set
             {
-                String s = value;
-                int n = s.IndexOf(' ');
-                String t1 = s.Substring(0, n);
+                int n = value.IndexOf(' ');
+                String t1 = value.Substring(0, n);
                 s_object.Width = (float)Convert.ToDecimal(t1, System.Globalization.CultureInfo.InvariantCulture);
-                t1 = s.Substring(n);
+                t1 = value.Substring(n);
                 s_object.Height = (float)Convert.ToDecimal(t1, System.Globalization.CultureInfo.InvariantCulture);
 
             }

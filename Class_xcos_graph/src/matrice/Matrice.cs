@@ -92,8 +92,7 @@ namespace Class_xcos_graph.matrice
 		public string Length
 		{
 			get {
-				string s = "(" + _matrice.GetLength(0) + "," + _matrice.GetLength(1) + ")";				
-				return s;
+				return "(" + _matrice.GetLength(0) + "," + _matrice.GetLength(1) + ")";
 			}
 		}
 
@@ -206,9 +205,7 @@ namespace Class_xcos_graph.matrice
 		 			}
 		 		}
 		 		
-		 		Matrice new_mat = new Matrice(mat_copy);
-		 		
-		 		return new_mat;
+		 		return new Matrice(mat_copy);
 			}
 		}
 		
@@ -276,9 +273,7 @@ namespace Class_xcos_graph.matrice
 					double det = this.Determinant;
 					Matrice com = this.Comatrice;
 					Matrice transco = com.Transpose;
-					Matrice mi = transco * (1/det);
-				
-					return mi;
+					return transco * (1/det);
 				}
 			}
 		}
@@ -387,8 +382,7 @@ namespace Class_xcos_graph.matrice
 		
 		public static Matrice operator*(Matrice A, double n)
 		{
-			Matrice C = n*A;
-			return C;
+			return n*A;
 		}
 		
 		// -------- initialisation -----------

@@ -141,7 +141,7 @@ namespace Class_xcos_graph.xcosblock
                 // If this set has not been loaded yet, _coef_a is null.
                 foreach (float a in _coef_a)
                 {
-                    double val = (double)a;
+                    double val = a;
                     // Each coefficient is multiplied by C_div and rounded; for example 0.5 × 2048
                     // = 1024. The result is joined with commas.
                     int i = Convert.ToInt32(val * C_div);
@@ -157,7 +157,7 @@ namespace Class_xcos_graph.xcosblock
             {
                 foreach (float a in _coef_b)
                 {
-                    double val = (double)a;
+                    double val = a;
                     int i = Convert.ToInt32(val * C_div);
                     if (res == "")
                         res = res + i.ToString();
@@ -239,8 +239,7 @@ namespace Class_xcos_graph.xcosblock
         {
             get
             {
-                TreeNode tn = new TreeNode("FctZ");
-                return tn;
+                return new TreeNode("FctZ");
             }
         }
         #endregion

@@ -191,8 +191,7 @@ namespace Class_xcos_graph.xcosblock
         {
             get
             {
-                TreeNode tn = new TreeNode("Interpolation");
-                return tn;
+                return new TreeNode("Interpolation");
             }
         }
         
