@@ -157,8 +157,8 @@ namespace Class_xcos_graph
 		{
 			// Split blocks keep their link numbers unchanged.
 			if(nom!="SPLIT_f")
-				foreach(Pin b in l_pin)
-					b.ChangeLink(o,n);
+				foreach(Pin p in l_pin)
+					p.ChangeLink(o,n);
 		}
 		/*Recherche de la déclaration à remplacer*/
 

@@ -792,9 +792,9 @@ namespace Class_xcos_graph
 		public void AfficheListBlock()
 			{
 			System.Console.WriteLine("Liaison(" + l_liaison.Count + "):");	
-			foreach(Liaison b in l_liaison)
+			foreach(Liaison l in l_liaison)
 				{
-				b.Affiche();
+				l.Affiche();
 				}
 			}
 		

@@ -58,13 +58,13 @@ namespace Class_xcos_graph
         /// </summary>
         public void SimplyLiaison()
         {
-            bool BTRouv = true;
-            while (BTRouv ) {
+            bool trouve = true;
+            while (trouve) {
                 foreach (Split s in l_split)
                 {
                     for (int i = 0; i < 2; i++) 
                     { 
-                        BTRouv = remplace(s.output[i], s.input);
+                        trouve = remplace(s.output[i], s.input);
                     }
                 }
             }

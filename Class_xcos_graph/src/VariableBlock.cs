@@ -14,7 +14,7 @@ namespace Class_xcos_graph
  
         private DecoupeLigneC dec_ligne;
 
-        public VariableBlock(string n): base()
+        public VariableBlock(string n)
         {
             n_v = "";
             t_v = "";
@@ -23,7 +23,7 @@ namespace Class_xcos_graph
             dec_ligne = new DecoupeLigneC(n);
             Init();
         }
-        public VariableBlock(DecoupeLigneC dl) : base()
+        public VariableBlock(DecoupeLigneC dl)
         {
             n_v = "";
             t_v = "";

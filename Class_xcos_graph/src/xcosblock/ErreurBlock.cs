@@ -36,14 +36,13 @@ namespace Class_xcos_graph.xcosblock
             get
             {
                 string res = "";
-                // Code 1 is missing links and code 2 is library not found; any other code gives an
-                // empty text.
+                // Any code other than SANSLIEN and BIBLIO gives an empty text.
                 switch (num_erreur)
                 {
-                    case 1 :
+                    case Erreur.SANSLIEN :
                         res = "Il manque des liaisons!";
                         break;
-                    case 2 :
+                    case Erreur.BIBLIO :
                         res = "Bibliothèque non trouvée!";
                         break;
                 }
