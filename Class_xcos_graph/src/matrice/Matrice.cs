@@ -99,7 +99,7 @@ namespace Class_xcos_graph.matrice
         public int C_Int
         {
             get { return Convert.ToInt32(_c_int); }
-            set { _c_int = Convert.ToDouble(value); }
+            set { _c_int = value; }
         }
 
         /// <summary>
